@@ -1,0 +1,60 @@
+using UnityEngine;
+
+/// <summary>
+/// Chasing enemy with shared static health that drops a weapon upgrade on death.
+/// </summary>
+public class FairyOpponent : MonoBehaviour {
+    public static float fairyhp;
+    Vector3 effectiveposition;
+    public GameObject gunupgrade;
+	void Start () {
+	effectiveposition = transform.position;
+	}
+
+    void Die()
+    {
+        Instantiate(gunupgrade, transform.position + new Vector3(0, 3, 0), Quaternion.identity);
+        Destroy(gameObject);
+    }
+	void FixedUpdate () {
+       if (Vector2.Distance(RudeBear.Bear.transform.position, transform.position)<3)
+        {
+            // Adds the two positions rather than subtracting them, so the push depends on where
+            // the pair sits in the world, not on their relative direction.
+            rigidbody2D.AddForce(100*(RudeBear.Bear.transform.position + transform.position));
+        }
+        else
+        {
+            // Pulls toward the player with a constant 1000 force regardless of distance.
+            rigidbody2D.AddForce(1000 * (RudeBear.Bear.transform.position - transform.position).normalized);
+        }
+	}
+    void OnCollisionEnter2D(Collision2D Hit)
+    {
+        print("collision "+ fairyhp);
+        if (Hit.collider.gameObject.layer == 10)
+        {
+            fairyhp -= Hit.collider.GetComponent<Megablast>().damage;
+            if (fairyhp <= 0)
+            {
+                Die();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Damage applies every physics step while contact lasts.
+    /// </summary>
+    void OnCollisionStay2D(Collision2D Hit)
+    {
+        if (Hit.collider.gameObject.layer == 10)
+        {
+            fairyhp -= Hit.collider.GetComponent<Megablast>().damage;
+            if (fairyhp <= 0)
+            {
+                Die();
+            }
+        }
+    }
+
+}
