@@ -71,8 +71,7 @@ public class Console : MonoBehaviour {
 				Noise = t.guiTexture;
 			}
 		}
-		// Hides the console before the door is assigned. consoleused is then set only by Visible,
-		// which none of the shown code calls.
+		// Hides the console before the door is assigned; Tab shows it.
 		Invisible ();
 		AssignDoors ();
 	}
@@ -833,5 +832,12 @@ public class Console : MonoBehaviour {
 	}
 
 	void Update () {
+		if (Input.GetKeyDown (KeyCode.Tab)){
+			if (visible){
+				Invisible ();
+			}else{
+				Visible ();
+			}
+		}
 	}
 }

@@ -1,29 +1,25 @@
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class LevelPieceTests
 {
 	[Fact]
 	public void DoorShowsTheNextFrameEveryFourthStepAndWraps()
 	{
-		Host.Reset();
-		var frames = new[] { new Sprite { name = "f0" }, new Sprite { name = "f1" }, new Sprite { name = "f2" } };
-		var door = new GameObject("door");
-		var sprite = door.AddComponent<SpriteRenderer>();
-		door.AddComponent<Door>().frames = frames;
+		Play.Level(1);
+		Door door = (Object.FindObjectOfType(typeof(Door)) as Door);
+		Sprite[] frames = door.frames;
+		var sprite = door.GetComponent<SpriteRenderer>();
 		Host.Run(3);
 		Assert.Null(sprite.sprite);
 		Host.Step();
 		int direction = sprite.sprite == frames[1] ? 1 : -1;
-		Assert.Same(frames[(3 + direction) % 3], sprite.sprite);
-		for (int k = 2; k <= 3; k++)
+		for (int k = 1; k <= 5; k++)
 		{
+			Assert.Same(frames[(8 + k * direction) % 4], sprite.sprite);
 			Host.Run(3);
-			Assert.Same(frames[(3 + (k - 1) * direction) % 3], sprite.sprite);
+			Assert.Same(frames[(8 + k * direction) % 4], sprite.sprite);
 			Host.Step();
-			Assert.Same(frames[(6 + k * direction) % 3], sprite.sprite);
 		}
 	}
 }
