@@ -173,7 +173,8 @@ public static class Levels
 		GameObject go = Prefab(name);
 		go.layer = 10;
 		Add<SpriteRenderer>(go);
-		Add<Rigidbody2D>(go);
+		// The charge shot follows the player until it is fired, which gives it its body.
+		if (attacktype != 3) Add<Rigidbody2D>(go);
 		Add<Collider2D>(go);
 		Megablast m = Add<Megablast>(go);
 		m.attacktype = attacktype;

@@ -1213,7 +1213,7 @@ public class RudeBear : MonoBehaviour
 				// so only one charge follows the player.
 				foreach (Transform blah in ActionPoint.transform) 
 				{ 
-					Destroy(blah); 
+					Destroy(blah.gameObject); 
 				}
 				GetComponent<AudioSource>().PlayOneShot(chargesound);
 

@@ -23,6 +23,32 @@ public static class Play
 		return go;
 	}
 
+	/// <summary>A pickup with a Drop of that id, touched by the player.</summary>
+	public static GameObject PickUp(RudeBear bear, int id)
+	{
+		GameObject drop = Thing("drop", "Upgrade", bear.transform.position);
+		drop.AddComponent<Drop>().id = id;
+		Trigger(bear, drop);
+		return drop;
+	}
+
+	public static System.Collections.Generic.List<Megablast> Shots(int attacktype)
+	{
+		var found = new System.Collections.Generic.List<Megablast>();
+		foreach (Megablast m in Object.FindObjectsOfType(typeof(Megablast)))
+			if (m.attacktype == attacktype) found.Add(m);
+		return found;
+	}
+
+	/// <summary>Presses a button for one step and releases it for two.</summary>
+	public static void Press(string axis)
+	{
+		Input.SetAxis(axis, 1);
+		Host.Step();
+		Input.SetAxis(axis, 0);
+		Host.Run(2);
+	}
+
 	public static void Trigger(Component body, GameObject other, string message = "OnTriggerEnter2D")
 	{
 		body.gameObject.SendMessage(message, other.GetComponent<Collider2D>());
