@@ -196,7 +196,7 @@ public class Console : MonoBehaviour {
 		// wrong-door flag in PlayerPrefs.
 		if (swords){
 			if (correctdoor && distance < 2){
-				
+				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
 				// A door named "gooddoor" sets key "g"; any other door sets key "b".
 				if (doorname == "gooddoor"){
@@ -225,7 +225,7 @@ public class Console : MonoBehaviour {
 		}
 
 		if (swords && distance < 2){
-			
+			(FindObjectOfType(typeof(fade)) as fade).Go();
 		}
 	}
 
@@ -246,7 +246,7 @@ public class Console : MonoBehaviour {
 		
 		if (swords){
 			if (correctdoor && distance < 2){
-				
+				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
 				PlayerPrefs.SetInt("2",1);
 			}
@@ -277,6 +277,7 @@ public class Console : MonoBehaviour {
 		if (swords){
 			if (win){
 				print ("Correct!");
+				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
 				PlayerPrefs.SetInt("3",1);
 			}
@@ -300,6 +301,7 @@ public class Console : MonoBehaviour {
 		
 		if (swords){
 			if (distance < 2){
+				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
 				PlayerPrefs.SetInt("4",1);
 			}
@@ -330,6 +332,7 @@ public class Console : MonoBehaviour {
 		if (swords){
 			if (win){
 				print("Correct!");
+				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
 				PlayerPrefs.SetInt("5",1);
 			}
@@ -375,6 +378,7 @@ public class Console : MonoBehaviour {
 		if (swords){
 			if (win){
 				print ("Correct!");
+				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
 				PlayerPrefs.SetInt("6",1);
 			}
@@ -404,6 +408,7 @@ public class Console : MonoBehaviour {
 		if (swords){
 			if (win){
 				print("Correct!");
+				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
 				PlayerPrefs.SetInt("7",1);
 			}
@@ -471,6 +476,7 @@ public class Console : MonoBehaviour {
 		if (swords){
 			if (win){
 				print ("Correct!");
+				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
 				PlayerPrefs.SetInt("8",1);
 			}
@@ -496,6 +502,7 @@ public class Console : MonoBehaviour {
 		
 		if (swords){
 			if (distance < 2){
+				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
 				PlayerPrefs.SetInt("9",1);
 			}
@@ -559,6 +566,7 @@ public class Console : MonoBehaviour {
 		if (swords){
 			if (win){
 				print ("Correct!");
+				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
 				PlayerPrefs.SetInt("10",1);
 			}
@@ -589,6 +597,7 @@ public class Console : MonoBehaviour {
 		if (swords){
 			if (win){
 				print ("Correct!");
+				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
 				PlayerPrefs.SetInt(levelnumber+"",1);
 			}
@@ -620,6 +629,7 @@ public class Console : MonoBehaviour {
 		
 		if (swords){
 			if (win){
+				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (best < 2){
 				PlayerPrefs.SetInt(levelnumber+"",1);
 			}
@@ -663,6 +673,7 @@ public class Console : MonoBehaviour {
 		
 		if (swords){
 			if (win){
+				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (best < 2){
 				PlayerPrefs.SetInt(levelnumber+"",1);
 			}
@@ -692,6 +703,7 @@ public class Console : MonoBehaviour {
 			
 			if (swords){
 				if (win){
+					(FindObjectOfType(typeof(fade)) as fade).Go();
 				}
 			}
 	}
@@ -730,6 +742,7 @@ public class Console : MonoBehaviour {
 			
 			if (swords){
 				if (win){
+					(FindObjectOfType(typeof(fade)) as fade).Go();
 				}else if (best < 2){
 				}
 			}
