@@ -8,6 +8,18 @@ using UnityEngine;
 /// </summary>
 public static class Levels
 {
+	/// <summary>
+	/// Starts the game at a level. Unity's game time counts from the start of the game, which opens
+	/// at the name entry, so a level is played from one second of game time on, as it would be after
+	/// it.
+	/// </summary>
+	public static void Start(int level)
+	{
+		Host.LevelBuilder = Build;
+		Host.Run(50);
+		Application.LoadLevel(level);
+	}
+
 	public static void Build(int level)
 	{
 		if (level == 0)

@@ -15,8 +15,7 @@ public static class Program
 
 	public static void Main(string[] args)
 	{
-		Host.LevelBuilder = Levels.Build;
-		Application.LoadLevel(args.Length > 0 ? int.Parse(args[0]) : 0);
+		Levels.Start(args.Length > 0 ? int.Parse(args[0]) : 0);
 		var shown = new Dictionary<string, string>();
 		string line;
 		while ((line = System.Console.ReadLine()) != null)

@@ -113,7 +113,7 @@ public class Fairy : MonoBehaviour
                             // Pulls corpses toward the fairy at 10 units per second per step.
                             hitrb.velocity += -new Vector2((hit.collider.transform.position.x - transform.position.x), (hit.collider.transform.position.y - transform.position.y)).normalized * 10;
                         }
-                        else if (hit.collider.gameObject == rb)
+                        else if (hit.collider.gameObject == rb.gameObject)
                         {
                             Rigidbody2D hitrb = hit.collider.rigidbody2D;
                             hitrb.velocity += -new Vector2((hit.collider.transform.position.x - transform.position.x), (hit.collider.transform.position.y - transform.position.y)).normalized * 6;
@@ -167,7 +167,7 @@ public class Fairy : MonoBehaviour
                                         Destroy(hit.collider.gameObject);
                                     }
                                 }
-                                else if (hit.collider.gameObject == rb)
+                                else if (hit.collider.gameObject == rb.gameObject)
                                 {
                                     Hotspot.GetComponent<LineRenderer>().SetPosition(1, rb.transform.position);
                                 }

@@ -9,8 +9,7 @@ public static class Play
 	public static RudeBear Level(int level)
 	{
 		Host.Reset();
-		Host.LevelBuilder = Levels.Build;
-		Application.LoadLevel(level);
+		Levels.Start(level);
 		return Object.FindObjectOfType(typeof(RudeBear)) as RudeBear;
 	}
 
