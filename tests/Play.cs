@@ -48,6 +48,38 @@ public static class Play
 		Host.Run(2);
 	}
 
+	/// <summary>A HUD fill's share of its full height, once it has eased to its target.</summary>
+	public static float Fill(int bar)
+	{
+		Host.Run(150);
+		foreach (BarResize b in Object.FindObjectsOfType(typeof(BarResize)))
+			if (b.bar == bar && b.slide) return b.guiTexture.pixelInset.height / (0.9007353f * Screen.height / 5f);
+		return -1;
+	}
+
+	/// <summary>A copy of one of the player's shot prefabs, as a shot hitting something.</summary>
+	public static GameObject Shot(GameObject prefab, Vector3 position)
+	{
+		return (GameObject)Object.Instantiate(prefab, position, Quaternion.identity);
+	}
+
+	/// <summary>An object with a body and a script of that type, as a scene holds an enemy.</summary>
+	public static T Enemy<T>(string name, Vector3 position) where T : MonoBehaviour, new()
+	{
+		GameObject go = Thing(name, "Untagged", position);
+		go.AddComponent<SpriteRenderer>();
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<AudioSource>();
+		return go.AddComponent<T>();
+	}
+
+	public static int Count(string name)
+	{
+		int n = 0;
+		foreach (GameObject g in Object.FindObjectsOfType(typeof(GameObject))) if (g.name == name) n++;
+		return n;
+	}
+
 	public static void Trigger(Component body, GameObject other, string message = "OnTriggerEnter2D")
 	{
 		body.gameObject.SendMessage(message, other.GetComponent<Collider2D>());

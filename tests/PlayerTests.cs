@@ -6,15 +6,6 @@ public class PlayerTests
 {
 	static string Hp(RudeBear bear) { return bear.j1.GetComponent<GUIText>().text; }
 
-	/// <summary>A HUD fill's share of its full height, once it has eased to its target.</summary>
-	static float Fill(int bar)
-	{
-		Host.Run(150);
-		foreach (BarResize b in Object.FindObjectsOfType(typeof(BarResize)))
-			if (b.bar == bar && b.slide) return b.guiTexture.pixelInset.height / (0.9007353f * Screen.height / 5f);
-		return -1;
-	}
-
 	static void Key(KeyCode key)
 	{
 		Input.SetKey(key, true);
@@ -132,7 +123,7 @@ public class PlayerTests
 		for (int i = 0; i < 5; i++) Play.Press("B");
 		Assert.Equal(12, Play.Shots(4).Count);
 		Assert.Equal(new[] { 5f, 10f, 15f }, Play.Shots(4).Take(3).Select(m => m.rigidbody2D.velocity.x).OrderBy(v => v));
-		Assert.Equal(0f, Fill(1), 2);
+		Assert.Equal(0f, Play.Fill(1), 2);
 
 		Key(KeyCode.Alpha2);
 		Play.Press("B");
@@ -150,9 +141,9 @@ public class PlayerTests
 		for (int i = 0; i < 10; i++) Play.Press("B");
 		Assert.Equal(10, Play.Shots(0).Count);
 		Assert.Equal(30f, Play.Shots(0)[0].rigidbody2D.velocity.x);
-		float spent = Fill(1);
+		float spent = Play.Fill(1);
 		Assert.True(spent < 0.8f);
-		Assert.True(Fill(1) > spent);
+		Assert.True(Play.Fill(1) > spent);
 	}
 
 	[Fact]
@@ -182,7 +173,7 @@ public class PlayerTests
 		Assert.Same(bear.ActionPoint.transform, second.transform.parent);
 		Host.Run(150);
 		Assert.Null(second.transform.parent);
-		Assert.Equal(0f, Fill(1), 2);
+		Assert.Equal(0f, Play.Fill(1), 2);
 	}
 
 	[Fact]
@@ -235,9 +226,9 @@ public class PlayerTests
 		Assert.Contains(Sprite(bear), bear.walkingzombie);
 		Play.Press("B");
 		Play.Press("B");
-		Assert.Equal(0.5f, Fill(1), 2);
+		Assert.Equal(0.5f, Play.Fill(1), 2);
 		Play.PickUp(bear, -1);
-		Assert.Equal(1f, Fill(1), 2);
+		Assert.Equal(1f, Play.Fill(1), 2);
 	}
 
 	[Fact]
@@ -254,7 +245,7 @@ public class PlayerTests
 			Assert.Equal("HP: " + hp, Hp(bear));
 			Host.Run(100);
 		}
-		Assert.Equal(0.1f, Fill(0), 2);
+		Assert.Equal(0.1f, Play.Fill(0), 2);
 		Play.Contact(bear, spikes, "OnCollisionEnter2D", new Vector2(0, 1));
 		Host.Step();
 		Assert.False(bear.renderer.enabled);
