@@ -109,9 +109,9 @@ public class CompanionTests
 	[Fact]
 	public void BarsLayOutForTheScreenEaseTheFillAndFollowTheWeapon()
 	{
+		Play.Level(1);
 		Screen.width = 1000;
 		Screen.height = 500;
-		Play.Level(1);
 		Host.Step();
 		GUITexture frame = null;
 		foreach (BarResize b in Object.FindObjectsOfType(typeof(BarResize)))
@@ -134,8 +134,6 @@ public class CompanionTests
 		Screen.height = 1000;
 		Host.Step();
 		Assert.Equal(new Rect(5, 795, 200 * 160 / 816f, 200), frame.pixelInset);
-		Screen.width = 1024;
-		Screen.height = 768;
 	}
 
 	[Fact]

@@ -62,6 +62,18 @@ public class ConsoleTests
 	}
 
 	[Fact]
+	public void EveryLevelShowsItsWinConditions()
+	{
+		for (int level = 1; level <= 16; level++)
+		{
+			Play.Level(level);
+			Host.Run(3);
+			Assert.Equal(level - 1, Console.console.levelnumber);
+			Assert.Contains("Win Conditions:\n", Topleft.text);
+		}
+	}
+
+	[Fact]
 	public void SwitchConditionsReleaseTheLatchesAndSwitchesToggleOnlyWithinReach()
 	{
 		RudeBear bear = Play.Level(11);

@@ -9,6 +9,8 @@ public static class Play
 	public static RudeBear Level(int level)
 	{
 		Host.Reset();
+		Screen.width = 1024;
+		Screen.height = 768;
 		Levels.Start(level);
 		return Object.FindObjectOfType(typeof(RudeBear)) as RudeBear;
 	}

@@ -29,7 +29,7 @@ namespace UnityEngine
 
 	public static class Host
 	{
-		public const float StepSeconds = 0.02f;
+		internal const float StepSeconds = 0.02f;
 		/// <summary>Builds level n into the empty scene; Application.LoadLevel calls it.</summary>
 		public static Action<int> LevelBuilder;
 

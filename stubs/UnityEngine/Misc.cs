@@ -12,7 +12,7 @@ namespace UnityEngine
 		public static float timeScale = 1;
 	}
 
-	public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, UpArrow, DownArrow, RightArrow, LeftArrow }
+	public enum KeyCode { Backspace, Tab, Return, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5 }
 
 	public static class Input
 	{

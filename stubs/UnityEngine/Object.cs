@@ -109,7 +109,6 @@ namespace UnityEngine
 		public int layer;
 		public bool activeSelf = true;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
