@@ -1243,11 +1243,11 @@ public class RudeBear : MonoBehaviour
 				
 			}
 
+            // Only the call that cleared allowedtofire restores it, limiting fire
+            // to once per 0.04 seconds at minimum.
+            yield return new WaitForSeconds(0.04f);
+            allowedtofire = true;
         }
-        // allowedtofire is cleared inside the block above and always restored here, limiting fire
-        // to once per 0.04 seconds at minimum.
-        yield return new WaitForSeconds(0.04f);
-        allowedtofire = true;
     }
 
     public void ammodown()

@@ -129,8 +129,7 @@ public class PlayerTests
 		Play.Press("B");
 		Assert.Single(Play.Shots(1));
 		Key(KeyCode.Alpha3);
-		Play.Press("B");
-		Play.Press("B");
+		for (int i = 0; i < 3; i++) Play.Press("B");
 		Assert.Single(Play.Shots(2));
 		Host.Run(50);
 		Play.Press("B");
