@@ -107,7 +107,7 @@ public class Console : MonoBehaviour {
 	/// </summary>
 	void Invisible(){
 		visible = false;
-		AudioListener.volume = 100.0f;
+		AudioListener.volume = 1.0f;
 		background.enabled = false;
 		Topleft.enabled = false;
 		BottomRight.enabled = false;
@@ -147,7 +147,8 @@ public class Console : MonoBehaviour {
 
 	/// <summary>
 	/// Moves the correct door to a random "Door" other than the current one and other than the door
-	/// nearest RudeBear, so the target never stays or lands right beside the player.
+	/// nearest RudeBear, so the target never stays or lands right beside the player. With two doors
+	/// or fewer there may be no such door, so the correct door stays.
 	/// </summary>
 	void ReAllocateDoors(){
 		GameObject[] doors = GameObject.FindGameObjectsWithTag("Door");
@@ -166,7 +167,7 @@ public class Console : MonoBehaviour {
 		}
 
 		int r = Random.Range(0,d);
-		if (d > 0){
+		if (d > 2){
 			do {
 				r = Random.Range(0,d);
 				CorrectDoor = doors[r];
@@ -421,11 +422,12 @@ public class Console : MonoBehaviour {
 		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
 		float timer = Time.time-starttime;
 		string switches = "";
-		// Builds a string with one character per switch in the order FindGameObjectsWithTag
-		// returns them. Comparing it against a fixed pattern therefore depends on that order.
+		// Builds a string with one character per switch in the order of their names.
 		// Switches 2, 3 and 5 read "1" when not blue; switches 1 and 4 read "1" when blue.
 		// Switches with other names add nothing.
-		foreach(GameObject sw in GameObject.FindGameObjectsWithTag("Switch")){
+		GameObject[] sws = GameObject.FindGameObjectsWithTag("Switch");
+		System.Array.Sort(sws, (a, b) => string.CompareOrdinal(a.name, b.name));
+		foreach(GameObject sw in sws){
 			if (sw.name == "1"){
 				if (sw.GetComponent<Switch>().blue){
 					switches += "1";
@@ -516,7 +518,9 @@ public class Console : MonoBehaviour {
 		float timer = Time.time-starttime;
 		
 		string switches = "";
-		foreach(GameObject sw in GameObject.FindGameObjectsWithTag("Switch")){
+		GameObject[] sws = GameObject.FindGameObjectsWithTag("Switch");
+		System.Array.Sort(sws, (a, b) => string.CompareOrdinal(a.name, b.name));
+		foreach(GameObject sw in sws){
 			if (sw.name == "1"){
 				if (sw.GetComponent<Switch>().blue){
 					switches += "1";

@@ -26,6 +26,7 @@ public class Cralien : MonoBehaviour
     /// </summary>
     public static List<GameObject> spawns;
     public GameObject gunupgrade;
+    bool dead;
 
 
 
@@ -55,12 +56,10 @@ public class Cralien : MonoBehaviour
         yield return new WaitForSeconds(2);
         GetComponent<SpriteRenderer>().sprite = floating;
         yield return new WaitForSeconds(8);
-        // Overwrites the eye prefab field, so every later cycle spawns skulls in both waves.
-        eye = skull;
-        spawns.Add(Instantiate(eye, new Vector3(-105.5128f, 25.28905f, 0), Quaternion.identity) as GameObject);
-        spawns.Add(Instantiate(eye, new Vector3(-91.80007f, 44.58848f, 0), Quaternion.identity) as GameObject);
-        spawns.Add(Instantiate(eye, new Vector3(-81.89641f, 48.6515f, 0), Quaternion.identity) as GameObject);
-        spawns.Add(Instantiate(eye, new Vector3(-60.05758f, 43.82664f, 0), Quaternion.identity) as GameObject);
+        spawns.Add(Instantiate(skull, new Vector3(-105.5128f, 25.28905f, 0), Quaternion.identity) as GameObject);
+        spawns.Add(Instantiate(skull, new Vector3(-91.80007f, 44.58848f, 0), Quaternion.identity) as GameObject);
+        spawns.Add(Instantiate(skull, new Vector3(-81.89641f, 48.6515f, 0), Quaternion.identity) as GameObject);
+        spawns.Add(Instantiate(skull, new Vector3(-60.05758f, 43.82664f, 0), Quaternion.identity) as GameObject);
         yield return new WaitForSeconds(30);
         // Restarts itself instead of looping, so each cycle adds a new coroutine; Die stops them
         // all.
@@ -92,6 +91,9 @@ public class Cralien : MonoBehaviour
 
     void Die()
     {
+        // dead blocks a second drop from hits landing before the deferred destroy.
+        if (dead) return;
+        dead = true;
         StopAllCoroutines();
         Instantiate(gunupgrade, transform.position + new Vector3(0, 3, 0), Quaternion.identity);
         Destroy(gameObject);

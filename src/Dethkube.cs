@@ -15,6 +15,7 @@ public class Dethkube : MonoBehaviour
     private Quaternion target;
     private Vector3 effectiveposition;
     public GameObject gunupgrade;
+    bool dead;
     void Start()
     {
         effectiveposition = transform.position;
@@ -37,6 +38,9 @@ public class Dethkube : MonoBehaviour
 
     void Die()
     {
+        // dead blocks a second drop from hits landing before the deferred destroy.
+        if (dead) return;
+        dead = true;
         Instantiate(gunupgrade, transform.position + new Vector3(0,3,0), Quaternion.identity);
         Destroy(gameObject);
     }

@@ -7,21 +7,24 @@ public class FairyOpponent : MonoBehaviour {
     public static float fairyhp;
     Vector3 effectiveposition;
     public GameObject gunupgrade;
+    bool dead;
 	void Start () {
 	effectiveposition = transform.position;
 	}
 
     void Die()
     {
+        // dead blocks a second drop from hits landing before the deferred destroy.
+        if (dead) return;
+        dead = true;
         Instantiate(gunupgrade, transform.position + new Vector3(0, 3, 0), Quaternion.identity);
         Destroy(gameObject);
     }
 	void FixedUpdate () {
        if (Vector2.Distance(RudeBear.Bear.transform.position, transform.position)<3)
         {
-            // Adds the two positions rather than subtracting them, so the push depends on where
-            // the pair sits in the world, not on their relative direction.
-            rigidbody2D.AddForce(100*(RudeBear.Bear.transform.position + transform.position));
+            // Pushes away from the player, harder the further off it is.
+            rigidbody2D.AddForce(100*(transform.position - RudeBear.Bear.transform.position));
         }
         else
         {

@@ -14,8 +14,12 @@ public GameObject ammobox;
 	}
 
 private float hp;
+bool dead;
 
 void Die(){
+	// dead blocks a second drop chance from hits landing before the deferred destroy.
+	if (dead) return;
+	dead = true;
 	// The int overload excludes the upper bound, so this yields 1 to 5: a 1 in 5 drop chance.
 	if(Random.Range(1,6) == 1){
 	Instantiate( ammobox,transform.position, Quaternion.identity );
@@ -49,7 +53,7 @@ void OnCollisionStay2D(Collision2D Hit){
 	
 	
     if(Vector2.Distance(RudeBear.Bear.transform.position, transform.position) < 3f ){
-rigidbody2D.AddForce(0.1f*(RudeBear.Bear.transform.position+transform.position));
+rigidbody2D.AddForce(0.1f*(transform.position-RudeBear.Bear.transform.position));
     }else{
 	// Constant force of 10 toward the player, whatever the distance.
 	rigidbody2D.AddForce(10f*(RudeBear.Bear.transform.position-transform.position).normalized);

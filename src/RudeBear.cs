@@ -917,6 +917,8 @@ public class RudeBear : MonoBehaviour
 		light2.GetComponent<ParticleSystem>().enableEmission = false;
 
         Setup();
+		// Setup relocks the weapons, so the unlocked first weapon is selected again.
+		Settype(0);
 		inputallowed = true;
     }
 

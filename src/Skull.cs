@@ -9,6 +9,7 @@ public class Skull : MonoBehaviour {
 	float spawntime;
 	public bool cray;
 	float hp;
+	bool dead;
 	
 	// Use this for initialization
 	void Start () {
@@ -50,6 +51,9 @@ public class Skull : MonoBehaviour {
 	
 	
 	void Die () {
+		// dead blocks a second drop chance from hits landing before the deferred destroy.
+		if (dead) return;
+		dead = true;
 		// Random.Range with ints excludes the max, so this is a 1 in 9 drop chance.
 		if (Random.Range(1,10)==1)
 		Instantiate(hpbox,transform.position,Quaternion.identity);

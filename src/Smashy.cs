@@ -11,12 +11,16 @@ public class Smashy : MonoBehaviour {
 	}
 	
 	void Die () {
+		// dead blocks a second drop from hits landing before the deferred destroy.
+		if (dead) return;
+		dead = true;
 		Instantiate(gunupgrade,transform.position + new Vector3(0,3,0),Quaternion.identity);
 		Instantiate(greenplat,greenplat.transform.position + new Vector3(0,2,0),Quaternion.identity);
 		Destroy(gameObject);
 	}
 	
 	public GameObject gunupgrade,greenplat;
+	bool dead;
 	void OnCollisionEnter2D (Collision2D Hit) {
 		if (Hit.gameObject != RudeBear.Bear.gameObject && Hit.gameObject.layer == 10)
 		if (!GetComponent<AudioSource>().isPlaying)

@@ -92,6 +92,10 @@ public class ConsoleTests
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Latch"));
 		Up();
 		Assert.Equal("011", Value("A"));
+		switches[0].name = "2";
+		switches[1].name = "1";
+		Host.Step();
+		Assert.Equal("011", Value("A"));
 	}
 
 	[Fact]
@@ -116,13 +120,17 @@ public class ConsoleTests
 	[Fact]
 	public void LevelFifteenMovesTheCorrectDoorEvery500Steps()
 	{
-		Play.Level(16);
+		RudeBear bear = Play.Level(16);
 		Host.Step();
 		string first = Value("B");
 		Host.Run(499);
 		Assert.Equal(first, Value("B"));
 		Host.Step();
 		Assert.NotEqual(first, Value("B"));
+		GameObject correct = CorrectDoor(bear);
+		Object.Destroy(GameObject.FindGameObjectsWithTag("Door").First(d => d != correct));
+		Host.Run(500);
+		Assert.Same(correct, CorrectDoor(bear));
 	}
 
 	[Fact]

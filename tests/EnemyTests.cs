@@ -102,6 +102,9 @@ public class EnemyTests
 		Assert.Equal(0, Play.Count("skull(Clone)"));
 		Host.Run(400);
 		Assert.Equal(4, Play.Count("skull(Clone)"));
+		Host.Run(1610);
+		Assert.Equal(10, Play.Count("eye(Clone)"));
+		Assert.Equal(4, Play.Count("skull(Clone)"));
 
 		GameObject bone = Play.Shot(bear.bone, boss.transform.position);
 		Hit(boss, bone);
@@ -158,10 +161,19 @@ public class EnemyTests
 		opponent.transform.position = new Vector3(2, 1, 0);
 		Host.Step();
 		Assert.Equal(100 * 2 * 0.02f, opponent.rigidbody2D.velocity.x, 3);
+		bear.transform.position = new Vector3(20, 0, 0);
+		opponent.rigidbody2D.velocity = Vector2.zero;
+		opponent.transform.position = new Vector3(22, 0, 0);
+		fleance.transform.position = new Vector3(18, 0, 0);
+		fleance.rigidbody2D.velocity = Vector2.zero;
+		Host.Step();
+		Assert.Equal(100 * 2 * 0.02f, opponent.rigidbody2D.velocity.x, 3);
+		Assert.Equal(-0.1f * 2 * 0.02f, fleance.rigidbody2D.velocity.x, 3);
 
 		FairyOpponent.fairyhp = 3;
 		GameObject bone = Play.Shot(bear.bone, Vector3.zero);
 		Hit(opponent, bone);
+		Hit(opponent, bone, "OnCollisionStay2D");
 		Host.Step();
 		Assert.True(opponent == null);
 		Assert.Equal(1, Play.Count("gunupgrade(Clone)"));

@@ -305,6 +305,7 @@ public class PlayerTests
 	{
 		RudeBear bear = Play.Level(1);
 		Host.Step();
+		Play.PickUp(bear, 2);
 		bear.superinputallowed = true;
 		Host.Run(3);
 		Assert.Equal("HP: 10", Hp(bear));
@@ -324,6 +325,9 @@ public class PlayerTests
 		Assert.False(bear.light1.particleSystem.enableEmission);
 		Assert.False(bear.super.renderer.enabled);
 		Assert.True(bear.renderer.enabled);
+		Play.Press("B");
+		Assert.Single(Play.Shots(0));
+		Assert.Empty(Play.Shots(2));
 	}
 
 	[Fact]
