@@ -154,14 +154,14 @@ public class Console : MonoBehaviour {
 		GameObject[] doors = GameObject.FindGameObjectsWithTag("Door");
 		int d = doors.Length;
 		GameObject last = CorrectDoor;
-		GameObject nextest = null;
-		float next = Mathf.Infinity;
+		GameObject nearest = null;
+		float nearestdist = Mathf.Infinity;
 		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
 			if (door != last){
 				float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
-				if (next > dist){
-					next = dist;
-					nextest = door;
+				if (nearestdist > dist){
+					nearestdist = dist;
+					nearest = door;
 				}
 			}
 		}
@@ -171,32 +171,31 @@ public class Console : MonoBehaviour {
 			do {
 				r = Random.Range(0,d);
 				CorrectDoor = doors[r];
-			}while(CorrectDoor == last || CorrectDoor == nextest);
+			}while(CorrectDoor == last || CorrectDoor == nearest);
 		}
 	}
 
 	void RenderLevel1(){
 
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
-		bool correctdoor = this.consoleused;
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
 		// The "Win Conditions" labels are shown to the player alongside the live values A, B and
 		// C.
-		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\nC == True\n\nA: " + distance + "\nB: " + swords + "\nC: " + correctdoor;
+		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\nC == True\n\nA: " + distance + "\nB: " + pressingup + "\nC: " + consoleused;
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 
 		// Pressing up near a door without meeting the win conditions records that level's
 		// wrong-door flag in PlayerPrefs.
-		if (swords){
-			if (correctdoor && distance < 2){
+		if (pressingup){
+			if (consoleused && distance < 2){
 				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
 				// A door named "gooddoor" sets key "g"; any other door sets key "b".
@@ -212,41 +211,39 @@ public class Console : MonoBehaviour {
 	void RenderLevel0(){
 		
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
-		bool correctdoor = this.consoleused;
-		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\n\nA: " + distance + "\nB: " + swords;
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
+		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\n\nA: " + distance + "\nB: " + pressingup;
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 
-		if (swords && distance < 2){
+		if (pressingup && distance < 2){
 			(FindObjectOfType(typeof(fade)) as fade).Go();
 		}
 	}
 
 	void RenderLevel2(){
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
-		bool correctdoor = this.consoleused;
-		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\nC == True\n\nA: " + distance + "\nB: " + swords + "\nC: " + correctdoor;
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
+		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\nC == True\n\nA: " + distance + "\nB: " + pressingup + "\nC: " + consoleused;
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 		
-		if (swords){
-			if (correctdoor && distance < 2){
+		if (pressingup){
+			if (consoleused && distance < 2){
 				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
 				PlayerPrefs.SetInt("2",1);
@@ -256,26 +253,25 @@ public class Console : MonoBehaviour {
 
 	void RenderLevel3(){
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
-		bool correctdoor = this.consoleused;
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
 
 		bool win = false;
 
 		// inwater must have reached exactly 0, which FixedUpdate never raises from.
-		win = distance < 2 && swords && inwater == 0;
+		win = distance < 2 && pressingup && inwater == 0;
 
-		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\nC == 0\n\nA: " + distance + "\nB: " + swords + "\nC: " + inwater;
+		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\nC == 0\n\nA: " + distance + "\nB: " + pressingup + "\nC: " + inwater;
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 		
-		if (swords){
+		if (pressingup){
 			if (win){
 				print ("Correct!");
 				(FindObjectOfType(typeof(fade)) as fade).Go();
@@ -288,19 +284,19 @@ public class Console : MonoBehaviour {
 	void RenderLevel4(){
 		
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
-		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\n\nA: " + distance + "\nB: " + swords;
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
+		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\n\nA: " + distance + "\nB: " + pressingup;
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 		
-		if (swords){
+		if (pressingup){
 			if (distance < 2){
 				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
@@ -312,25 +308,25 @@ public class Console : MonoBehaviour {
 	void RenderLevel5(){
 		
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
 		float timer = Time.time-starttime;
 
 		bool win = false;
 		// The time window runs from when the level started: more than 10 and at most 12 seconds.
-		win = distance < 2 && swords && timer > 10 && timer <= 12;
+		win = distance < 2 && pressingup && timer > 10 && timer <= 12;
 
-		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\n10 < C <= 12\n\nA: " + distance + "\nB: " + swords + "\nC: " + timer.ToString("0.00");
+		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\n10 < C <= 12\n\nA: " + distance + "\nB: " + pressingup + "\nC: " + timer.ToString("0.00");
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 		
-		if (swords){
+		if (pressingup){
 			if (win){
 				print("Correct!");
 				(FindObjectOfType(typeof(fade)) as fade).Go();
@@ -343,18 +339,18 @@ public class Console : MonoBehaviour {
 	void RenderLevel6(){
 		
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
 		float timer = Time.time-starttime;
 		
 		bool win = false;
-		win = distance < 2 && swords;
+		win = distance < 2 && pressingup;
 
 		float y = (RudeBear.transform.position.y);
 		if (y > highestpoint){
 			highestpoint = y;
 		}
 
-		this.Topleft.text = "Latch Release Conditions:\nA > 45\n\nWin Conditions:\nB < 2\nC == True\n\nA: " + highestpoint + "\nB: " + distance + "\nC: " + swords;		
+		this.Topleft.text = "Latch Release Conditions:\nA > 45\n\nWin Conditions:\nB < 2\nC == True\n\nA: " + highestpoint + "\nB: " + distance + "\nC: " + pressingup;		
 		// highestpoint starts at 0 and only grows. Once RudeBear has been above 45, latch k1 is
 		// destroyed on every frame after that.
 		if (highestpoint > 45){
@@ -368,15 +364,15 @@ public class Console : MonoBehaviour {
 
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 		
-		if (swords){
+		if (pressingup){
 			if (win){
 				print ("Correct!");
 				(FindObjectOfType(typeof(fade)) as fade).Go();
@@ -389,24 +385,24 @@ public class Console : MonoBehaviour {
 	void RenderLevel7(){
 
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
 		float timer = Time.time-starttime;
 
 		bool win = false;
-		win = distance < 2 && swords && timer < 10 && inwater == 0;
+		win = distance < 2 && pressingup && timer < 10 && inwater == 0;
 
-		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\nC =< 10\nD == 0\n\nA: " + distance.ToString("0.00") + "\nB: " + swords + "\nC: " + timer.ToString("0.00") + "\nD: " + inwater.ToString("0.00");
+		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\nC =< 10\nD == 0\n\nA: " + distance.ToString("0.00") + "\nB: " + pressingup + "\nC: " + timer.ToString("0.00") + "\nD: " + inwater.ToString("0.00");
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 		
-		if (swords){
+		if (pressingup){
 			if (win){
 				print("Correct!");
 				(FindObjectOfType(typeof(fade)) as fade).Go();
@@ -419,7 +415,7 @@ public class Console : MonoBehaviour {
 	void RenderLevel8(){
 		
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
 		float timer = Time.time-starttime;
 		string switches = "";
 		// Builds a string with one character per switch in the order of their names.
@@ -462,20 +458,20 @@ public class Console : MonoBehaviour {
 		}
 
 		bool win = false;
-		win = distance < 2 && swords && switches == "01011";
+		win = distance < 2 && pressingup && switches == "01011";
 
-		Topleft.text = "Win Conditions:\nA < 2\nB == True\nC == 01011\n\nA: " + distance.ToString("0.00") + "\nB: " + swords + "\nC: " + switches;
+		Topleft.text = "Win Conditions:\nA < 2\nB == True\nC == 01011\n\nA: " + distance.ToString("0.00") + "\nB: " + pressingup + "\nC: " + switches;
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 		
-		if (swords){
+		if (pressingup){
 			if (win){
 				print ("Correct!");
 				(FindObjectOfType(typeof(fade)) as fade).Go();
@@ -488,21 +484,21 @@ public class Console : MonoBehaviour {
 	void RenderLevel9(){
 		
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
 
-		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\n\nA: " + distance + "\nB: " + swords;
+		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\n\nA: " + distance + "\nB: " + pressingup;
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 		
 		
-		if (swords){
+		if (pressingup){
 			if (distance < 2){
 				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (distance < 2 || best < 2){
@@ -514,7 +510,7 @@ public class Console : MonoBehaviour {
 	void RenderLevel10(){
 
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
 		float timer = Time.time-starttime;
 		
 		string switches = "";
@@ -544,9 +540,9 @@ public class Console : MonoBehaviour {
 
 		float y = (RudeBear.transform.position.y);
 		bool win = false;
-		win = distance < 2 && swords && y < 0 && timer > 20;
+		win = distance < 2 && pressingup && y < 0 && timer > 20;
 
-		Topleft.text = "Latch Release Conditions:\nA == 010 \nB <= 10\n\nWin Conditions:\nB > 20\nC == True\nD <= 2\nE < 0\n\nA: " + switches + "\nB: " + timer.ToString("0.00") + "\nC: " + swords + "\nD: " + distance.ToString("0.00") + "\nE: " + y;
+		Topleft.text = "Latch Release Conditions:\nA == 010 \nB <= 10\n\nWin Conditions:\nB > 20\nC == True\nD <= 2\nE < 0\n\nA: " + switches + "\nB: " + timer.ToString("0.00") + "\nC: " + pressingup + "\nD: " + distance.ToString("0.00") + "\nE: " + y;
 		// The latch releases only if the switches read 010 within the first 10 seconds. Winning
 		// then needs more than 20 seconds, so the two conditions are met at different times.
 		if (switches == "010" && timer < 10){
@@ -559,15 +555,15 @@ public class Console : MonoBehaviour {
 
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 		
-		if (swords){
+		if (pressingup){
 			if (win){
 				print ("Correct!");
 				(FindObjectOfType(typeof(fade)) as fade).Go();
@@ -580,25 +576,25 @@ public class Console : MonoBehaviour {
 	void RenderLevel11(){
 
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
 		float timer = Time.time-starttime;
 
 		bool win = false;
 		// Float coins must equal exactly 50 for the win condition to hold.
-		win = distance < 2 && swords && coins == 50;
+		win = distance < 2 && pressingup && coins == 50;
 
-		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\nC == 50\n\nA: " + distance + "\nB: " + swords + "\nC: " + coins;
+		this.Topleft.text = "Win Conditions:\nA < 2\nB == True\nC == 50\n\nA: " + distance + "\nB: " + pressingup + "\nC: " + coins;
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 		
-		if (swords){
+		if (pressingup){
 			if (win){
 				print ("Correct!");
 				(FindObjectOfType(typeof(fade)) as fade).Go();
@@ -612,7 +608,7 @@ public class Console : MonoBehaviour {
 		
 		float distancex = Mathf.Abs(RudeBear.transform.position.x - CorrectDoor.transform.position.x);
 		float distancey = Mathf.Abs(RudeBear.transform.position.y - CorrectDoor.transform.position.y);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
 		float timer = Time.time-starttime;
 
 		bool win = false;
@@ -620,18 +616,18 @@ public class Console : MonoBehaviour {
 		// whether a wrong door is recorded.
 		win = distancex < 1 && distancey < 1.5f;
 
-		this.Topleft.text = "Win Conditions:\nA < 1\nB < 1.5\nC == True\n\nA: " + distancex + "\nB: " + distancey + "\nC: " + swords;
+		this.Topleft.text = "Win Conditions:\nA < 1\nB < 1.5\nC == True\n\nA: " + distancex + "\nB: " + distancey + "\nC: " + pressingup;
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 		
-		if (swords){
+		if (pressingup){
 			if (win){
 				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (best < 2){
@@ -644,7 +640,7 @@ public class Console : MonoBehaviour {
 	void RenderLevel13(){
 
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
 		float timer = Time.time-starttime;
 		bool win = false;
 		win = distance < 2 && coins == 10000 && timer < 25;
@@ -657,7 +653,7 @@ public class Console : MonoBehaviour {
 		}
 
 		print (coins);
-		this.Topleft.text = "Latch Release Conditions:\nA == False\n\nWin Conditions:\nB < 2\nC == True\nD == 10,000\nE < 25\n\nA: " + blueswitch + "\nB: " + distance.ToString("0.00") + "\nC: " + swords + "\nD: " + coinstr + "\nE: " + timer.ToString("0.00");
+		this.Topleft.text = "Latch Release Conditions:\nA == False\n\nWin Conditions:\nB < 2\nC == True\nD == 10,000\nE < 25\n\nA: " + blueswitch + "\nB: " + distance.ToString("0.00") + "\nC: " + pressingup + "\nD: " + coinstr + "\nE: " + timer.ToString("0.00");
 		// All latches are destroyed whenever the first Switch found is not blue.
 		if (!blueswitch){
 			GameObject[] latches = GameObject.FindGameObjectsWithTag("Latch");
@@ -667,15 +663,15 @@ public class Console : MonoBehaviour {
 		}
 		float best = Mathf.Infinity;
 		string doorname = "";
-		foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-			float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-			if (best > distances){
-				best = distances;
-				doorname = doors.name;
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+			float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+			if (best > dist){
+				best = dist;
+				doorname = door.name;
 			}
 		}
 		
-		if (swords){
+		if (pressingup){
 			if (win){
 				(FindObjectOfType(typeof(fade)) as fade).Go();
 			}else if (best < 2){
@@ -687,25 +683,25 @@ public class Console : MonoBehaviour {
 	void RenderLevel14(){
 		
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
 		bool win = false;
 
 		bool cubespin = (FindObjectOfType(typeof(Cubespin)) as Cubespin).enabled;
 
 		win = (distance < 2 && cubespin);
 
-		this.Topleft.text = "Win Conditions:\nA == True\nB < 2\nC == True\n\nA: " + cubespin + "\nB: " + distance.ToString("0.00") + "\nC: " + swords;
+		this.Topleft.text = "Win Conditions:\nA == True\nB < 2\nC == True\n\nA: " + cubespin + "\nB: " + distance.ToString("0.00") + "\nC: " + pressingup;
 			float best = Mathf.Infinity;
 			string doorname = "";
-			foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-				float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-				if (best > distances){
-					best = distances;
-					doorname = doors.name;
+			foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+				float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+				if (best > dist){
+					best = dist;
+					doorname = door.name;
 				}
 			}
 			
-			if (swords){
+			if (pressingup){
 				if (win){
 					(FindObjectOfType(typeof(fade)) as fade).Go();
 				}
@@ -715,7 +711,7 @@ public class Console : MonoBehaviour {
 	void RenderLevel15(){
 
 		float distance = Vector2.Distance (RudeBear.transform.position, CorrectDoor.transform.position);
-		bool swords = (Input.GetAxis ("Vertical") > 0.1f);
+		bool pressingup = (Input.GetAxis ("Vertical") > 0.1f);
 
 		levelcounter++;
 		// Reallocates the door every 500 fixed steps. At Unity's default 0.02 s fixed step, that
@@ -736,15 +732,15 @@ public class Console : MonoBehaviour {
 		this.Topleft.text = "Win Conditions:\n" + low.ToString("0.00") + " < A < " + high.ToString("0.00") + "\nB < 2\n\nA: " + timer.ToString("0.00") + "\nB:" + distance;
 			float best = Mathf.Infinity;
 			string doorname = "";
-			foreach(GameObject doors in GameObject.FindGameObjectsWithTag("Door")){
-				float distances = Vector2.Distance(this.RudeBear.transform.position, doors.transform.position);
-				if (best > distances){
-					best = distances;
-					doorname = doors.name;
+			foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door")){
+				float dist = Vector2.Distance(this.RudeBear.transform.position, door.transform.position);
+				if (best > dist){
+					best = dist;
+					doorname = door.name;
 				}
 			}
 			
-			if (swords){
+			if (pressingup){
 				if (win){
 					(FindObjectOfType(typeof(fade)) as fade).Go();
 				}else if (best < 2){
@@ -783,8 +779,8 @@ public class Console : MonoBehaviour {
 				}
 			}
 			float best = Mathf.Infinity;
-			foreach(GameObject positch in GameObject.FindGameObjectsWithTag("Magnet")){
-				float dist = Vector2.Distance(this.RudeBear.transform.position, positch.transform.position);
+			foreach(GameObject magnet in GameObject.FindGameObjectsWithTag("Magnet")){
+				float dist = Vector2.Distance(this.RudeBear.transform.position, magnet.transform.position);
 				if (dist < best){
 					best = dist;
 				}
