@@ -182,7 +182,7 @@ public class BarResize : MonoBehaviour
 			// shows 90, 81, 72.9...
 			float rectheightdif =GetComponent<GUITexture>().pixelInset.height + (innerRectHeight-GetComponent<GUITexture>().pixelInset.height)*0.1f;
 			if(bar == 0) {
-				GetComponent<GUITexture>().pixelInset = new Rect(innerXOffset = 5 + innerXOffset, height - imageHeight - 5 + innerYOffset, innerRectWidth, rectheightdif);
+				GetComponent<GUITexture>().pixelInset = new Rect(5 + innerXOffset, height - imageHeight - 5 + innerYOffset, innerRectWidth, rectheightdif);
 			}
 			else {
 				GetComponent<GUITexture>().pixelInset = new Rect(10 + imageWidth + innerXOffset, height - imageHeight - 5 + innerYOffset, innerRectWidth, rectheightdif);

@@ -84,11 +84,8 @@ public class EnterName : MonoBehaviour
                 // characters typed in one frame can go past it.
                 if (this.guiText.text.Length < MaxNameLength)
                 {
-                    char input;
-                    foreach (char c in Input.inputString)
+                    foreach (char input in Input.inputString)
                     {
-                        input = c;
-
                         if (char.IsLetterOrDigit(input) || input == '_' || input == ' ')
                         {
                             if (!initialpress)
@@ -151,11 +148,8 @@ public class EnterName : MonoBehaviour
                 if (this.guiText.text.Length < MaxMsgLength)
                 {
 
-                    char input;
-                    foreach (char c in Input.inputString)
+                    foreach (char input in Input.inputString)
                     {
-                        input = c;
-
                         if (char.IsLetterOrDigit(input) || input == '_' || input == ' ')
                         {
                             if (!initialpress)

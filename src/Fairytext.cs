@@ -118,7 +118,7 @@ public class Fairytext : MonoBehaviour {
         if (textsequence == -92) {
             // Hands the scene over to RudeBear at its step -96. The text is hidden, and this chain
             // stops at -91 until something calls Activate again.
-            RudeBear.Bear.GetComponent<RudeBear>().Activate(-96);
+            RudeBear.Bear.Activate(-96);
             Fairy.fairy.chosen = Fairy.fairy.normal;
             textsequence += 1;
             renderer.enabled = false;
@@ -199,7 +199,7 @@ public class Fairytext : MonoBehaviour {
             Fairy.fairy.rigidbody2D.AddTorque(0.1f);
             Fairy.fairy.rigidbody2D.gravityScale = 2f;
             // Starts RudeBear's step -200 on the same tick the fall begins.
-            RudeBear.Bear.GetComponent<RudeBear>().Activate(-200);
+            RudeBear.Bear.Activate(-200);
         }
         
         // -10: come on claire
