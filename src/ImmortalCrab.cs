@@ -57,9 +57,9 @@ void OnCollisionStay2D(Collision2D Hit){
 	if(number > 5){
 	number = 0;
 	// Spawns one local unit along the crab's rotated up axis, so shots spray as it spins.
-	GameObject prefab =Instantiate(projectile, transform.TransformPoint(new Vector3(0f,1f,0f)), transform.rotation) as GameObject; 
+	GameObject shot =Instantiate(projectile, transform.TransformPoint(new Vector3(0f,1f,0f)), transform.rotation) as GameObject; 
 	// Speed is that offset times 8, so at unit scale shots leave at 8 units per second.
-	prefab.rigidbody2D.velocity = (prefab.transform.position-transform.position)*8f;
+	shot.rigidbody2D.velocity = (shot.transform.position-transform.position)*8f;
 	}
 	}
  	}

@@ -1213,9 +1213,9 @@ public class RudeBear : MonoBehaviour
 
 				// Clears earlier children of the fire point before parenting a new charge blast,
 				// so only one charge follows the player.
-				foreach (Transform blah in ActionPoint.transform) 
+				foreach (Transform child in ActionPoint.transform) 
 				{ 
-					Destroy(blah.gameObject); 
+					Destroy(child.gameObject); 
 				}
 				GetComponent<AudioSource>().PlayOneShot(chargesound);
 
@@ -1409,12 +1409,10 @@ public class RudeBear : MonoBehaviour
 				float maxcount = 10;
 				float factor = 0.5f;
 
-				Vector2 force = rigidbody2D.velocity;
-
 				// Walk frame delay shrinks as rightward speed grows: at x velocity 14 the
 				// threshold is 10 - 0.5*14 = 3 steps per frame. Leftward speed raises the
 				// threshold instead.
-				float finalcost = maxcount - factor * force.x;
+				float finalcost = maxcount - factor * rigidbody2D.velocity.x;
 				if(walkcounter >= finalcost  )
                 {
 
@@ -1468,9 +1466,9 @@ public class RudeBear : MonoBehaviour
 						ammo[guntype] -= 0.0115f;
 						if(ammo[guntype] <= 0.005f)
 						{
-							foreach (Transform blah in ActionPoint.transform) 
+							foreach (Transform child in ActionPoint.transform) 
 							{ 
-								blah.GetComponent<Megablast>().Fire (rightface);
+								child.GetComponent<Megablast>().Fire (rightface);
 							}
 							charging = false;
 							audio.Stop();
@@ -1483,9 +1481,9 @@ public class RudeBear : MonoBehaviour
 				bdown = false;
 						if(charging)
 						{
-							foreach (Transform blah in ActionPoint.transform) 
+							foreach (Transform child in ActionPoint.transform) 
 							{ 
-								blah.GetComponent<Megablast>().Fire (rightface);
+								child.GetComponent<Megablast>().Fire (rightface);
 							}
 							charging = false;
 							audio.Stop();

@@ -28,8 +28,8 @@ public class Skull : MonoBehaviour {
 		if (!cray) {
 			rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x,.6f*Mathf.Sin(Time.time*10));
 		} else {
-			Vector2 vel = (RudeBear.Bear.transform.position - transform.position);
-			if (vel.x>0)
+			Vector2 tobear = (RudeBear.Bear.transform.position - transform.position);
+			if (tobear.x>0)
 				GetComponent<SpriteRenderer>().sprite = right;
 			else 
 				GetComponent<SpriteRenderer>().sprite = left;
@@ -40,7 +40,7 @@ public class Skull : MonoBehaviour {
 			rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x,.6f*Mathf.Sin(Time.time*10));
 			else
 			
-				rigidbody2D.AddForce(vel*4);
+				rigidbody2D.AddForce(tobear*4);
 		}
 		
 		// EulerAngles takes radians, so Atan2 output is used directly; slerp at 0.3 per step eases
