@@ -63,7 +63,7 @@ public class Fairy : MonoBehaviour
         start = false;
         effectiveposition = transform.position;
         cutscening = false;
-        fairy = gameObject.GetComponent<Fairy>();
+        fairy = this;
         right = true;
         counter = 0;
         count = 0;
